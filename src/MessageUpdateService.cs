@@ -1,9 +1,11 @@
+using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Windows.Forms;
 using Messages.WS.Eventing;
 
 namespace ReceivingServer
 {
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
     public class MessageUpdateService : IMessageUpdate
     {
         public void UpdateMessage(System.ServiceModel.Channels.Message update)
@@ -11,9 +13,13 @@ namespace ReceivingServer
             // Null messages are dropped and not counted.
             if (update != null)
             {
-                // A Message body can be read only once, so nothing else can read this one.
-                ReceivingServer.GetInstance().UpdateServer(update.GetBody<MessageContents>());
-                
+                // A Message body can be read only once, so the contents read here are handed on.
+                MessageContents contents = update.GetBody<MessageContents>();
+                ReceivingServer.GetInstance().UpdateServer(contents);
+                if (MessageUpdated != null)
+                {
+                    MessageUpdated(new MessageTransferRequest { message = contents });
+                }
             }
         }
         public event MessageHandler MessageUpdated;

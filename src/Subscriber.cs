@@ -1,4 +1,5 @@
 using System;
+using System.ServiceModel;
 using System.Windows.Forms;
 using RKiss.WSEventing;
 using Messages.WS.Eventing;
@@ -18,10 +19,12 @@ namespace ReceivingServer
             this.proxy = new EventingProxy();
             mus = new MessageUpdateService();
             mus.MessageUpdated += new MessageUpdateService.MessageHandler(mus_MessageUpdated);
+            new ServiceHost(mus).Open();
         }
         void mus_MessageUpdated(MessageTransferRequest req)
         {
-            PutText(req.message.ToString(), "Message updated");
+            // WCF calls this on a worker thread, and PutText must run on the UI thread.
+            Invoke(new Action(() => PutText(req.message.ToString(), "Message updated")));
         }
         public void PutText(object text)
         {
