@@ -1,10 +1,13 @@
+extern alias stand_in;
 using System;
 using System.IO;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
 using System.Windows.Forms;
 using Messages.WS.Eventing;
+using RKiss.WSEventing;
 using ReceivingServer;
 using Xunit;
 using Message = System.ServiceModel.Channels.Message;
@@ -48,6 +51,29 @@ namespace Tests
             }));
         }
 
+        static string Click(string button)
+        {
+            try
+            {
+                return OnForm(() => ((Button)form.Controls[button]).PerformClick());
+            }
+            catch (TargetInvocationException e)
+            {
+                // Mono's Invoke wraps what the handler threw.
+                throw e.InnerException;
+            }
+        }
+
+        static void WaitForBox(string text)
+        {
+            Func<string> read = () => Box.Text;
+            for (int i = 0; i < 100 && !((string)form.Invoke(read)).Contains(text); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Contains(text, (string)form.Invoke(read));
+        }
+
         [Fact]
         public void PutTextPrintsTheCaptionLineOnlyForACaption()
         {
@@ -71,6 +97,47 @@ namespace Tests
                 service.UpdateMessage(Message.CreateMessage(MessageVersion.Soap11, "Notification", new MessageContents { Text = "n" }));
             }
             Assert.Matches("(^|\n)200\r?\n[0-9]{15,}\r?\n1\r?\n", console.ToString());
+        }
+
+        [Fact]
+        public void TheButtonsSubscribeGetStatusRenewAndUnsubscribeAtTheEventSource()
+        {
+            ServiceHost source = new ServiceHost(new stand_in::EventSource.EventSource(), new Uri("http://localhost:33335/SubscriptionManager"));
+            source.AddServiceEndpoint(typeof(ISubscriptionManager), new BasicHttpBinding(), "");
+            source.Open();
+            StringWriter console = new StringWriter();
+            Console.SetOut(console);
+            try
+            {
+                // Before Subscribe no identifier is sent, and the fault escapes the click handler. Mono's
+                // client keeps the faulted reply's connection, so the calls after it need another.
+                System.Net.ServicePointManager.DefaultConnectionLimit = 10;
+                Assert.Throws<FaultException>(() => Click("cmdGetStatus"));
+
+                string subscribed = Click("cmdSub");
+                Assert.Contains("-------- Subscribe ---------", subscribed);
+                Assert.Matches("Identifier: uuid:[0-9a-f-]{36}", subscribed);
+                Assert.Contains("Expires: 10:00:00", subscribed);
+                // The event source pushes to OnNewMessage: the console counts, the box shows the text.
+                WaitForBox("-------- Message updated ---------\nmessageTest ");
+                Assert.Matches("\n[0-9]{1,3}\r?\n", console.ToString());
+
+                string status = Click("cmdGetStatus");
+                Assert.Contains("-------- Get status ---------", status);
+                Assert.Matches("Expires: 09:5[0-9]:", status);
+
+                string renewed = Click("cmdRenew");
+                Assert.Contains("-------- Renew ---------", renewed);
+                Assert.Contains("Expires: 00:02:00", renewed);
+                Assert.Matches("Expires: 00:01:5[0-9]", Click("cmdGetStatus"));
+
+                Assert.Contains("-------- Unsubscribe ---------", Click("cmdUnsub"));
+                Assert.Throws<FaultException>(() => Click("cmdGetStatus"));
+            }
+            finally
+            {
+                source.Close();
+            }
         }
     }
 }
