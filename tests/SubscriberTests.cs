@@ -109,9 +109,7 @@ namespace Tests
             Console.SetOut(console);
             try
             {
-                // Before Subscribe no identifier is sent, and the fault escapes the click handler. Mono's
-                // client keeps the faulted reply's connection, so the calls after it need another.
-                System.Net.ServicePointManager.DefaultConnectionLimit = 10;
+                // Before Subscribe no identifier is sent, and the fault escapes the click handler.
                 Assert.Throws<FaultException>(() => Click("cmdGetStatus"));
 
                 string subscribed = Click("cmdSub");

@@ -3,6 +3,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.ServiceModel;
+using System.Threading;
 
 [assembly: ContractNamespace(RKiss.WSEventing.SubscriptionManagerClient.Namespace, ClrNamespace = "RKiss.WSEventing")]
 
@@ -31,10 +32,22 @@ namespace RKiss.WSEventing
 
         public SubscriptionManagerClient(string endpointConfigurationName) : base(endpointConfigurationName) { }
 
-        public SubscribeResponse Subscribe(SubscribeRequest request) { return Channel.Subscribe(request); }
-        public UnsubscribeResponse Unsubscribe(UnsubscribeRequest request) { return Channel.Unsubscribe(request); }
-        public RenewResponse Renew(RenewRequest request) { return Channel.Renew(request); }
-        public GetStatusResponse GetStatus(GetStatusRequest request) { return Channel.GetStatus(request); }
+        public SubscribeResponse Subscribe(SubscribeRequest request) { return WithoutContext(() => Channel.Subscribe(request)); }
+        public UnsubscribeResponse Unsubscribe(UnsubscribeRequest request) { return WithoutContext(() => Channel.Unsubscribe(request)); }
+        public RenewResponse Renew(RenewRequest request) { return WithoutContext(() => Channel.Renew(request)); }
+        /// <summary>
+        /// Makes the call with no synchronization context: Mono's channel posts the reply to the
+        /// caller's context, so a call from a form's click handler would wait on itself.
+        /// </summary>
+        static T WithoutContext<T>(Func<T> call)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try { return call(); }
+            finally { SynchronizationContext.SetSynchronizationContext(context); }
+        }
+
+        public GetStatusResponse GetStatus(GetStatusRequest request) { return WithoutContext(() => Channel.GetStatus(request)); }
     }
 
     [DataContract]
@@ -77,9 +90,6 @@ namespace RKiss.WSEventing
         public Renew(Expires expires) { Expires = expires; }
     }
 
-    /// <summary>
-    /// The subscription manager's address and the identifier of the subscription it holds.
-    /// </summary>
     [DataContract]
     public class SubscriptionManager
     {
