@@ -35,6 +35,8 @@ namespace RKiss.WSEventing
         public SubscribeResponse Subscribe(SubscribeRequest request) { return WithoutContext(() => Channel.Subscribe(request)); }
         public UnsubscribeResponse Unsubscribe(UnsubscribeRequest request) { return WithoutContext(() => Channel.Unsubscribe(request)); }
         public RenewResponse Renew(RenewRequest request) { return WithoutContext(() => Channel.Renew(request)); }
+        public GetStatusResponse GetStatus(GetStatusRequest request) { return WithoutContext(() => Channel.GetStatus(request)); }
+
         /// <summary>
         /// Makes the call with no synchronization context: Mono's channel posts the reply to the
         /// caller's context, so a call from a form's click handler would wait on itself.
@@ -46,8 +48,6 @@ namespace RKiss.WSEventing
             try { return call(); }
             finally { SynchronizationContext.SetSynchronizationContext(context); }
         }
-
-        public GetStatusResponse GetStatus(GetStatusRequest request) { return WithoutContext(() => Channel.GetStatus(request)); }
     }
 
     [DataContract]
