@@ -36,15 +36,15 @@ namespace ReceivingServer
         public void PutText(object text, string caption)
         {
             // Writes to txtOutput directly, so callers must be on the UI thread.
-            this.txtOutput.AppendText("\n########################\n\n");
+            this.txtOutput.AppendText("\r\n########################\r\n\r\n");
             // An empty caption skips the caption line. A null caption throws here.
             if (!caption.Equals(String.Empty))
             {
-                this.txtOutput.AppendText("-------- " + caption + " ---------\n");
+                this.txtOutput.AppendText("-------- " + caption + " ---------\r\n");
             }
             // A null text throws here.
             this.txtOutput.AppendText(text.ToString());
-            this.txtOutput.AppendText("\n########################\n\n");
+            this.txtOutput.AppendText("\r\n########################\r\n\r\n");
         }
 
         private void cmdSub_Click(object sender, EventArgs e)

@@ -77,7 +77,7 @@ namespace Tests
         [Fact]
         public void PutTextPrintsTheCaptionLineOnlyForACaption()
         {
-            Assert.Contains("-------- Caption ---------\nshown", OnForm(() => form.PutText("shown", "Caption")));
+            Assert.Contains("-------- Caption ---------\r\nshown", OnForm(() => form.PutText("shown", "Caption")));
             string plain = OnForm(() => form.PutText("plain"));
             Assert.Contains("plain", plain);
             Assert.DoesNotContain("--------", plain);
@@ -117,7 +117,7 @@ namespace Tests
                 Assert.Matches("Identifier: uuid:[0-9a-f-]{36}", subscribed);
                 Assert.Contains("Expires: 10:00:00", subscribed);
                 // The event source pushes to OnNewMessage: the console counts, the box shows the text.
-                WaitForBox("-------- Message updated ---------\nmessageTest ");
+                WaitForBox("-------- Message updated ---------\r\nmessageTest ");
                 Assert.Matches("\n[0-9]{1,3}\r?\n", console.ToString());
 
                 string status = Click("cmdGetStatus");
