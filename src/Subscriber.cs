@@ -51,27 +51,27 @@ namespace ReceivingServer
         {
             // Each button calls the service synchronously on the UI thread. The form freezes until
             // the reply arrives, and any fault escapes the click handler.
-            RKiss.WSEventing.SubscribeResponse response = this.proxy.Subscribe();
+            SubscribeResponse response = this.proxy.Subscribe();
             this.PutText(response.Body.ToString(), "Subscribe");
         }
 
 
         private void cmdUnsub_Click(object sender, EventArgs e)
         {
-            RKiss.WSEventing.UnsubscribeResponse response = this.proxy.Unsubscribe();
+            UnsubscribeResponse response = this.proxy.Unsubscribe();
             this.PutText(response.ToString(), "Unsubscribe");
         }
 
 
         private void cmdRenew_Click(object sender, EventArgs e)
         {
-            RKiss.WSEventing.RenewResponse response = this.proxy.Renew();
+            RenewResponse response = this.proxy.Renew();
             this.PutText(response.Body.ToString(), "Renew");
         }
 
         private void cmdGetStatus_Click(object sender, EventArgs e)
         {
-            RKiss.WSEventing.GetStatusResponse response = this.proxy.GetStatus();
+            GetStatusResponse response = this.proxy.GetStatus();
             this.PutText(response.Body.ToString(), "Get status");
         }
     }
