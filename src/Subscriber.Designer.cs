@@ -94,7 +94,7 @@ namespace ReceivingServer
             this.Controls.Add(this.cmdRenew);
             this.Controls.Add(this.cmdUnsub);
             this.Controls.Add(this.cmdSub);
-            this.Name = "Form1";
+            this.Name = "Subscriber";
             this.Text = "Local server";
             this.ResumeLayout(false);
             this.PerformLayout();
