@@ -23,7 +23,7 @@ namespace ReceivingServer
         /// <summary>
         /// Subscribe to the subscription manager.
         /// </summary>
-        /// <returns>Returns the suncscribe response object.</returns>
+        /// <returns>Returns the subscribe response object.</returns>
         public SubscribeResponse Subscribe()
         {
             SubscribeRequest request = new SubscribeRequest();
@@ -55,7 +55,7 @@ namespace ReceivingServer
         /// <summary>
         /// Renews the validity of a subscriber subscription.
         /// </summary>
-        /// <returns>Returns the a renew response object.</returns>
+        /// <returns>Returns the renew response object.</returns>
         public RenewResponse Renew()
         {
             // Asks for a 120-second (two-minute) expiry.
